@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace IxdaRel {
+    public class AudioSettings : MonoBehaviour {
+        public byte soundEffectsVolume = 5;
+    }
+}

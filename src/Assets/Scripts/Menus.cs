@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace IxdaRel {
+    public class Menus : MonoBehaviour
+    {
+        public MenuType menuType;
+    }
+}

@@ -1,0 +1,18 @@
+namespace IxdaRel
+{
+    public enum TileType : byte { Free = 0, Trap = 1 };
+
+    public struct Tile
+    {
+        public bool isRevealed;
+        public byte index;                      // Index to "tileDefinitions" array
+
+        public byte numberOfTraps;
+        public bool isExit;
+        public bool isMarked;
+        public byte markIndex;
+        public byte colorIndex;
+
+        public bool wasLeft;
+    }
+}

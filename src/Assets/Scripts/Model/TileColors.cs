@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+namespace IxdaRel
+{
+    [Serializable]
+    public class TileColors
+    {
+        public Color[] colors;
+    }
+}

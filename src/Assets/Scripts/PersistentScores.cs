@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace IxdaRel {
+    public class PersistentScores : MonoBehaviour
+    {
+        public int originalModePoints;
+    }
+}
