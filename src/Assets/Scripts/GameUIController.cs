@@ -39,7 +39,7 @@ namespace IxdaRel {
         
         void Update()
         {
-            if (menus.menuType == MenuType.Game && Input.GetMouseButtonDown(0) && RectTransformUtility.RectangleContainsScreenPoint(menuButtonBackground.rectTransform, Input.mousePosition)) {
+            if (menus.menuType == MenuType.None && Input.GetMouseButtonDown(0) && RectTransformUtility.RectangleContainsScreenPoint(menuButtonBackground.rectTransform, Input.mousePosition)) {
                 menus.menuType = MenuType.Settings;
             }
 
@@ -48,11 +48,11 @@ namespace IxdaRel {
                 menuButtonImage.color = tileSprites.colors[graphicsSettings.colorMode].colors[0];
                 menuButtonShadow.color = tileSprites.colors[graphicsSettings.colorMode].colors[0];
 
-                if (menus.menuType == MenuType.Game) {
+                if (menus.menuType == MenuType.None) {
                     canvas.enabled = true;
                 }
             } else {
-                if (menus.menuType == MenuType.Game) {
+                if (menus.menuType == MenuType.None) {
                     animationTime += Time.deltaTime * 4f;
                     if (animationTime > 0.95f && !menuButtonImage.enabled) {
                         menuButtonImage.enabled = true;

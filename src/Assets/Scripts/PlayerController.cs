@@ -82,7 +82,7 @@ namespace IxdaRel {
                 spriteRenderer.sprite = sprites.playerSprites[graphicsSettings.colorMode];
             }
             
-            if (player.hitPoints <= 0 || menus.menuType != MenuType.Game)
+            if (player.hitPoints <= 0 || menus.menuType != MenuType.None)
                 return;
 
             Vector2Int movePoint = point;

@@ -2,6 +2,11 @@ namespace IxdaRel
 {
     public enum TileType : byte { Free = 0, Trap = 1 };
 
+    public static class TileIndex
+    {
+        public const byte Trap = 2;             // Index of the trap in "tileDefinitions" array
+    }
+
     public struct Tile
     {
         public bool isRevealed;

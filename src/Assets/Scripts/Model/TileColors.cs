@@ -3,6 +3,8 @@ using UnityEngine;
 
 namespace IxdaRel
 {
+    public enum TileColorIndex : byte { Darkest = 0, GameUI = 3 };
+
     [Serializable]
     public class TileColors
     {
