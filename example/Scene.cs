@@ -10,7 +10,6 @@ namespace IxdaRel
 {
     public class Scene
     {
-        public static readonly string[] ColorModeNames = { "Dusk", "Green" };
         static readonly Color[][] palettes = {
             new[] { Rgb(0x1a1c2c), Rgb(0x333c57), Rgb(0xf4f4f4), Rgb(0x5d275d) },
             new[] { Rgb(0x0f380f), Rgb(0x306230), Rgb(0x9bbc0f), Rgb(0x8bac0f) },
@@ -45,7 +44,7 @@ namespace IxdaRel
 
             GameObject settings = new GameObject("Settings");
             graphicsSettings = settings.AddComponent<GraphicsSettings>();
-            graphicsSettings.colorModeValueNames = ColorModeNames;
+            graphicsSettings.colorModeValueNames = new[] { "Dusk", "Green" };
             inputSettings = settings.AddComponent<InputSettings>();
             inputSettings.shouldUseDefaultMoveKeys = true;
             KeyCode[] defaultKeys = { KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.Return, KeyCode.Escape, KeyCode.Alpha1, KeyCode.Alpha2 };
@@ -59,13 +58,13 @@ namespace IxdaRel
             tileSprites = new GameObject("Tile Sprites").AddComponent<TileSprites>();
             tileSprites.hiddenTile = Art("#");
             tileSprites.nonogramHintsBackground = Art(" ");
-            tileSprites.playerSprites = PerMode(mode => Art("@"));
+            tileSprites.playerSprites = PerMode(() => Art("@"));
             tileSprites.tileDefinitions = new[] {
-                new TileDefinition { sprites = PerMode(mode => Art(".")), type = TileType.Free },
-                new TileDefinition { sprites = PerMode(mode => Art(".")), type = TileType.Free },
-                new TileDefinition { sprites = PerMode(mode => Art("^")), type = TileType.Trap },
+                new TileDefinition { sprites = PerMode(() => Art(".")), type = TileType.Free },
+                new TileDefinition { sprites = PerMode(() => Art(".")), type = TileType.Free },
+                new TileDefinition { sprites = PerMode(() => Art("^")), type = TileType.Trap },
             };
-            tileSprites.swappableTileSprites = PerMode(mode => new SwappableTileSprites {
+            tileSprites.swappableTileSprites = PerMode(() => new SwappableTileSprites {
                 markedTiles = new[] { Art("!"), Art("?") },
                 exitTile = Art("E"),
                 numbers = Enumerable.Range(0, 10).Select(digit => Art(digit.ToString())).ToArray(),
@@ -97,22 +96,10 @@ namespace IxdaRel
             persistentScores = scores.AddComponent<PersistentScores>();
             Set(scores.AddComponent<PersistentScoresController>(), ("persistentScores", persistentScores), ("player", player));
 
-            floorUI = Hud<FloorUIController>("Floor UI", 0f);
-            floorUI.player = player;
-            floorUI.graphicsSettings = graphicsSettings;
-            floorUI.sprites = tileSprites;
-            floorUI.iconSpriteRenderer = HudRenderer(floorUI);
-            hitPointsUI = Hud<HitPointsUIController>("Hit Points UI", 4f);
-            hitPointsUI.player = player;
-            hitPointsUI.graphicsSettings = graphicsSettings;
-            hitPointsUI.sprites = tileSprites;
-            hitPointsUI.iconSpriteRenderer = HudRenderer(hitPointsUI);
+            floorUI = AddHud<FloorUIController>("Floor UI", 0f, ("player", player));
+            hitPointsUI = AddHud<HitPointsUIController>("Hit Points UI", 4f, ("player", player));
             hitPointsUI.spriteRenderer = HudRenderer(hitPointsUI);
-            scoreUI = Hud<ScoreUIController>("Score UI", 7f);
-            scoreUI.persistentScores = persistentScores;
-            scoreUI.graphicsSettings = graphicsSettings;
-            scoreUI.sprites = tileSprites;
-            scoreUI.iconSpriteRenderer = HudRenderer(scoreUI);
+            scoreUI = AddHud<ScoreUIController>("Score UI", 7f, ("persistentScores", persistentScores));
 
             Set(new GameObject("Textures").AddComponent<TextureController>(), ("textures", textures), ("graphicsSettings", graphicsSettings));
 
@@ -158,20 +145,19 @@ namespace IxdaRel
         public bool Command(string line)
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            int mouseButton = words.Length == 3 ? Array.IndexOf(new[] { "click", "rclick" }, words[0]) : -1;
             KeyCode key = KeyCode.None;
-            int mouseButton = words.Length > 0 ? Array.IndexOf(new[] { "click", "rclick" }, words[0]) : -1;
-            if (words.Length == 1 && words[0] == "menu") {
+            int x = 0, y = 0;
+            if (line.Trim() == "menu") {
                 Input.mousePosition = menuButton.transform.position;
                 mouseButton = 0;
-            } else if (words.Length == 0 || mouseButton < 0 && !(Enum.TryParse(words[0], out key) && Enum.IsDefined(key))) {
+            } else if (mouseButton < 0 && !(words.Length is 1 or 3 && Enum.TryParse(words[0], out key) && Enum.IsDefined(key))
+                || words.Length == 3 && !(int.TryParse(words[1], out x) && int.TryParse(words[2], out y))) {
                 return false;
-            }
-            if (words.Length == 3 && int.TryParse(words[1], out int x) && int.TryParse(words[2], out int y)) {
+            } else if (words.Length == 3) {
                 float pixelsPerUnit = Screen.height / (2f * camera.orthographicSize);
                 Vector3 center = camera.transform.position;
                 Input.mousePosition = new Vector3(Screen.width / 2f + (x - center.x) * pixelsPerUnit, Screen.height / 2f + (y - center.y) * pixelsPerUnit, 0f);
-            } else if (words.Length != 1) {
-                return false;
             }
             Engine.Frame(key, mouseButton);
             Idle();
@@ -193,15 +179,18 @@ namespace IxdaRel
 
         static Sprite Art(string name) => new Sprite { name = name };
 
-        static T[] PerMode<T>(Func<int, T> make) => Enumerable.Range(0, palettes.Length).Select(make).ToArray();
+        static T[] PerMode<T>(Func<T> make) => palettes.Select(palette => make()).ToArray();
 
         static T Ui<T>(string name) where T : Graphic, new() => new GameObject(name).AddComponent<T>();
 
-        static T Hud<T>(string name, float x) where T : MonoBehaviour, new()
+        // A HUD element below the board, with its icon renderer.
+        T AddHud<T>(string name, float x, (string field, object value) model) where T : MonoBehaviour, new()
         {
-            GameObject hud = new GameObject(name);
-            hud.transform.position = new Vector3(x, -2f, 0f);
-            return hud.AddComponent<T>();
+            GameObject gameObject = new GameObject(name);
+            gameObject.transform.position = new Vector3(x, -2f, 0f);
+            T hud = gameObject.AddComponent<T>();
+            Set(hud, model, ("graphicsSettings", graphicsSettings), ("sprites", tileSprites), ("iconSpriteRenderer", HudRenderer(hud)));
+            return hud;
         }
 
         static SpriteRenderer HudRenderer(Component hud)
@@ -214,7 +203,7 @@ namespace IxdaRel
         static void Set(object component, params (string field, object value)[] fields)
         {
             foreach ((string field, object value) in fields) {
-                component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
+                component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
             }
         }
     }

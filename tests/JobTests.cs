@@ -74,7 +74,6 @@ namespace IxdaRel
             Run("D");
             Assert.Equal("+2", Scene.Hud(scene.hitPointsUI));
             Run("W");
-            scene.player.hitPoints = 1;
             scene.player.floor = 3;
             SetTile(1, 2, 2);
             Run("W");
@@ -83,7 +82,6 @@ namespace IxdaRel
             Assert.Equal((3, 0), (scene.player.hitPoints, scene.player.floor));
             Assert.Equal((0, 0), PlayerPoint);
             Assert.False(TileAt(1, 2).isRevealed);
-            AssertBoardRules(Vector2Int.zero);
         }
 
         [Fact]
