@@ -14,14 +14,21 @@ namespace UnityEngine
     public static class Engine
     {
         static readonly List<Component> components = new List<Component>();
-        static readonly List<MonoBehaviour> awoken = new List<MonoBehaviour>();
-        static readonly List<MonoBehaviour> started = new List<MonoBehaviour>();
+        static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
+        static readonly HashSet<MonoBehaviour> awoken = new HashSet<MonoBehaviour>();
+        static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
         static readonly List<IEnumerator> coroutines = new List<IEnumerator>();
 
         // Every component in the scene, in the order it was added: what the renderer draws from.
         public static IReadOnlyList<Component> Components => components;
 
-        internal static void Add(Component component) => components.Add(component);
+        internal static void Add(Component component)
+        {
+            components.Add(component);
+            if (component is MonoBehaviour script) {
+                scripts.Add(script);
+            }
+        }
 
         internal static void StartCoroutine(IEnumerator routine)
         {
@@ -34,6 +41,7 @@ namespace UnityEngine
         public static void Reset()
         {
             components.Clear();
+            scripts.Clear();
             awoken.Clear();
             started.Clear();
             coroutines.Clear();
@@ -46,26 +54,19 @@ namespace UnityEngine
         {
             Input.pressedKey = key;
             Input.pressedMouseButton = mouseButton;
-            List<MonoBehaviour> scripts = new List<MonoBehaviour>();
-            foreach (Component component in components) {
-                if (component is MonoBehaviour script && script.enabled) {
-                    scripts.Add(script);
-                }
-            }
-            foreach (MonoBehaviour script in scripts) {
-                if (!awoken.Contains(script)) {
-                    awoken.Add(script);
+            List<MonoBehaviour> enabled = scripts.FindAll(script => script.enabled);
+            foreach (MonoBehaviour script in enabled) {
+                if (awoken.Add(script)) {
                     Call(script, "Awake");
                 }
             }
-            foreach (MonoBehaviour script in scripts) {
-                if (!started.Contains(script)) {
-                    started.Add(script);
+            foreach (MonoBehaviour script in enabled) {
+                if (started.Add(script)) {
                     Call(script, "Start");
                 }
             }
             List<IEnumerator> due = new List<IEnumerator>(coroutines);
-            foreach (MonoBehaviour script in scripts) {
+            foreach (MonoBehaviour script in enabled) {
                 Call(script, "Update");
             }
             foreach (IEnumerator routine in due) {
@@ -74,7 +75,7 @@ namespace UnityEngine
                 }
             }
             Event.current = new Event { isKey = key != KeyCode.None, keyCode = key };
-            foreach (MonoBehaviour script in scripts) {
+            foreach (MonoBehaviour script in enabled) {
                 Call(script, "OnGUI");
             }
             Event.current = null;
