@@ -16,8 +16,7 @@ namespace IxdaRel {
         {
             if (File.Exists(Application.persistentDataPath + "/Play.txt")) {
                 using StreamReader streamReader = new(Application.persistentDataPath + "/Play.txt");
-                string graphicsSettings = streamReader.ReadLine();
-                persistentScores.originalModePoints = int.Parse(graphicsSettings);
+                persistentScores.originalModePoints = int.Parse(streamReader.ReadLine());
             }
         }
         

@@ -28,7 +28,7 @@ namespace IxdaRel {
         void Awake()
         {
             for (int i = 0; i < spriteRenderers.Length; i++) {
-                GameObject spriteRendererGameObject = new GameObject($"Floor Digit {i}");
+                GameObject spriteRendererGameObject = new GameObject($"Score Digit {i}");
                 spriteRendererGameObject.transform.SetParent(transform);
                 spriteRendererGameObject.transform.localPosition = new Vector3(0.375f * i, 0f, 0f);
                 spriteRenderers[i] = spriteRendererGameObject.AddComponent<SpriteRenderer>();
@@ -46,17 +46,17 @@ namespace IxdaRel {
                 spriteRenderers[i].sprite = null;
             }
             
-            int playerFloor = persistentScores.originalModePoints;
-            if (playerFloor < 0) {
+            int points = persistentScores.originalModePoints;
+            if (points < 0) {
                 return;
-            } else if (playerFloor == 0) {
+            } else if (points == 0) {
                 spriteRenderers[0].sprite = swappableTileSprites.numbers[0];
             } else {
-                int digits = Mathf.FloorToInt(Mathf.Log10(playerFloor) + 1);
-                spriteRenderers[digits - 1].sprite = swappableTileSprites.numbers[playerFloor % 10];
+                int digits = Mathf.FloorToInt(Mathf.Log10(points) + 1);
+                spriteRenderers[digits - 1].sprite = swappableTileSprites.numbers[points % 10];
                 for (int i = digits - 2; i >= 0; i--) {
                     int j = digits - 1 - i;
-                    spriteRenderers[i].sprite = swappableTileSprites.numbers[Mathf.FloorToInt(playerFloor / powersOfTen[j] % 10)];
+                    spriteRenderers[i].sprite = swappableTileSprites.numbers[Mathf.FloorToInt(points / powersOfTen[j] % 10)];
                 }
             }
         }

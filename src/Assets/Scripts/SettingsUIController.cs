@@ -40,16 +40,16 @@ namespace IxdaRel
                 if (e.isKey)
                 {
                     KeyCode pressedKeyCode = e.keyCode;
-                    bool canSet = false;
+                    bool isKeyInUse = false;
                     for (short i = 0; i < configurationKeyIndex; ++i)
                     {
                         if (pressedKeyCode == inputSettings.GetKeyCode(i))
                         {
-                            canSet = true;
+                            isKeyInUse = true;
                             break;
                         }
                     }
-                    if (!canSet && pressedKeyCode != KeyCode.None)
+                    if (!isKeyInUse && pressedKeyCode != KeyCode.None)
                     {
                         inputSettings.SetKeyCode(configurationKeyIndex, pressedKeyCode);
                         ++configurationKeyIndex;

@@ -39,9 +39,9 @@ namespace IxdaRel
                 var name = "Hint Column " + i + " ";
                 for (int j = 0; j < 12; j++)
                 {
-                    var other = new GameObject(name + j);
-                    other.transform.position = new Vector3(i, 10.5f + j, 0F);
-                    nonogramHintColumns[i].spriteRenderers[j] = other.AddComponent<SpriteRenderer>();
+                    var hintGameObject = new GameObject(name + j);
+                    hintGameObject.transform.position = new Vector3(i, 10.5f + j, 0F);
+                    nonogramHintColumns[i].spriteRenderers[j] = hintGameObject.AddComponent<SpriteRenderer>();
                     nonogramHintColumns[i].spriteRenderers[j].sprite = null;
                     nonogramHintColumns[i].spriteRenderers[j].sortingOrder = 1;
                 }
@@ -51,7 +51,7 @@ namespace IxdaRel
             {
                 nonogramHintRows[i] = new NonogramHints();
 
-                var gameObject = new GameObject("Hint Column Row " + i);
+                var gameObject = new GameObject("Hint Row Background " + i);
                 gameObject.transform.position = new Vector3(-12.75f, (float)i - 0.25f, 0F);
                 nonogramHintRows[i].backgroundSpriteRenderer = gameObject.AddComponent<SpriteRenderer>();
                 nonogramHintRows[i].backgroundSpriteRenderer.sprite = null;
@@ -60,9 +60,9 @@ namespace IxdaRel
 
                 for (int j = 0; j < 12; j++)
                 {
-                    var other = new GameObject("Hint Row " + i + " " + j);
-                    other.transform.position = new Vector3(-12.5f + j, (float)i, 0F);
-                    nonogramHintRows[i].spriteRenderers[j] = other.AddComponent<SpriteRenderer>();
+                    var hintGameObject = new GameObject("Hint Row " + i + " " + j);
+                    hintGameObject.transform.position = new Vector3(-12.5f + j, (float)i, 0F);
+                    nonogramHintRows[i].spriteRenderers[j] = hintGameObject.AddComponent<SpriteRenderer>();
                     nonogramHintRows[i].spriteRenderers[j].sprite = null;
                     nonogramHintRows[i].spriteRenderers[j].sortingOrder = 1;
                 }
