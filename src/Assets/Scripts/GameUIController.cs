@@ -31,8 +31,8 @@ namespace IxdaRel {
         void Start()
         {
             menuButtonBackground.color = tileSprites.colors[graphicsSettings.colorMode].colors[(int)TileColorIndex.GameUI];
-            menuButtonImage.color = tileSprites.colors[graphicsSettings.colorMode].colors[0];
-            menuButtonShadow.color = tileSprites.colors[graphicsSettings.colorMode].colors[0];
+            menuButtonImage.color = tileSprites.colors[graphicsSettings.colorMode].colors[(int)TileColorIndex.Darkest];
+            menuButtonShadow.color = tileSprites.colors[graphicsSettings.colorMode].colors[(int)TileColorIndex.Darkest];
 
             canvas.enabled = true;
         }
@@ -45,8 +45,8 @@ namespace IxdaRel {
 
             if (menus.menuType != lastMenuType) {
                 menuButtonBackground.color = tileSprites.colors[graphicsSettings.colorMode].colors[(int)TileColorIndex.GameUI];
-                menuButtonImage.color = tileSprites.colors[graphicsSettings.colorMode].colors[0];
-                menuButtonShadow.color = tileSprites.colors[graphicsSettings.colorMode].colors[0];
+                menuButtonImage.color = tileSprites.colors[graphicsSettings.colorMode].colors[(int)TileColorIndex.Darkest];
+                menuButtonShadow.color = tileSprites.colors[graphicsSettings.colorMode].colors[(int)TileColorIndex.Darkest];
 
                 if (menus.menuType == MenuType.None) {
                     canvas.enabled = true;

@@ -99,7 +99,7 @@ namespace IxdaRel {
 
                 Vector2Int markPoint = new(Mathf.FloorToInt(mouseWorldPosition.x + 0.5f), Mathf.FloorToInt(mouseWorldPosition.y + 0.5f));
 
-                if (markPoint.x >= 0 && markPoint.y >= 0 && markPoint.x < 12 && markPoint.y < 10 && !tileMap.tiles[markPoint.x, markPoint.y].isRevealed) {
+                if (markPoint.x >= 0 && markPoint.y >= 0 && markPoint.x < TileMap.ColumnCount && markPoint.y < TileMap.RowCount && !tileMap.tiles[markPoint.x, markPoint.y].isRevealed) {
 
                     if ((!inputSettings.shouldUseDefaultMoveKeys && Input.GetKey(inputSettings.flagExclamationMarkKey)) || (inputSettings.shouldUseDefaultMoveKeys && Input.GetKey(KeyCode.Alpha1))) {
 
@@ -140,7 +140,7 @@ namespace IxdaRel {
                 Vector2Int deltaPoint = movePointAttempt - point;
 
                 if (Mathf.Abs(deltaPoint.x) + Mathf.Abs(deltaPoint.y) == 1 &&
-                    movePointAttempt.x >= 0 && movePointAttempt.y >= 0 && movePointAttempt.x < 12 && movePointAttempt.y < 10) {
+                    movePointAttempt.x >= 0 && movePointAttempt.y >= 0 && movePointAttempt.x < TileMap.ColumnCount && movePointAttempt.y < TileMap.RowCount) {
                     movePoint = movePointAttempt;
                 }
                 
@@ -172,7 +172,7 @@ namespace IxdaRel {
 
             if (movePoint != point) {
 
-                if ((movePoint.x < 0 || movePoint.x >= 12 || movePoint.y < 0 || movePoint.y >= 10) ||
+                if ((movePoint.x < 0 || movePoint.x >= TileMap.ColumnCount || movePoint.y < 0 || movePoint.y >= TileMap.RowCount) ||
                 (tileMap.tiles[movePoint.x, movePoint.y].isMarked && tileMap.tiles[movePoint.x, movePoint.y].markIndex == 0)) {
 
                     timeLastMoved = Time.time;
@@ -187,11 +187,11 @@ namespace IxdaRel {
 
                     tileMap.tiles[point.x, point.y].wasLeft = true;
 
-                    if (movePoint.x + 1 < 12 && tileMap.tiles[movePoint.x + 1, movePoint.y].isExit) {
+                    if (movePoint.x + 1 < TileMap.ColumnCount && tileMap.tiles[movePoint.x + 1, movePoint.y].isExit) {
                         tileMap.tiles[movePoint.x + 1, movePoint.y].isRevealed = true;
                     } else if (movePoint.x - 1 >= 0 && tileMap.tiles[movePoint.x - 1, movePoint.y].isExit) {
                         tileMap.tiles[movePoint.x - 1, movePoint.y].isRevealed = true;
-                    } else if (movePoint.y + 1 < 10 && tileMap.tiles[movePoint.x, movePoint.y + 1].isExit) {
+                    } else if (movePoint.y + 1 < TileMap.RowCount && tileMap.tiles[movePoint.x, movePoint.y + 1].isExit) {
                         tileMap.tiles[movePoint.x, movePoint.y + 1].isRevealed = true;
                     } else if (movePoint.y - 1 >= 0 && tileMap.tiles[movePoint.x, movePoint.y - 1].isExit) {
                         tileMap.tiles[movePoint.x, movePoint.y - 1].isRevealed = true;

@@ -16,16 +16,16 @@ namespace IxdaRel
         [SerializeField]
         private GraphicsSettings graphicsSettings;
 
-        private readonly SpriteRenderer[,] spriteRenderers = new SpriteRenderer[12, 10];
-        private readonly NonogramHints[] nonogramHintRows = new NonogramHints[10];
-        private readonly NonogramHints[] nonogramHintColumns = new NonogramHints[12];
+        private readonly SpriteRenderer[,] spriteRenderers = new SpriteRenderer[TileMap.ColumnCount, TileMap.RowCount];
+        private readonly NonogramHints[] nonogramHintRows = new NonogramHints[TileMap.RowCount];
+        private readonly NonogramHints[] nonogramHintColumns = new NonogramHints[TileMap.ColumnCount];
         private sbyte previousColorMode = -1;
 
         private void Awake()
         {
-            var backgroundColor = tileSprites.colors[(int)graphicsSettings.colorMode].colors[0];
+            var backgroundColor = tileSprites.colors[(int)graphicsSettings.colorMode].colors[(int)TileColorIndex.Darkest];
 
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < TileMap.ColumnCount; i++)
             {
                 nonogramHintColumns[i] = new NonogramHints();
 
@@ -47,7 +47,7 @@ namespace IxdaRel
                 }
             }
 
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < TileMap.RowCount; i++)
             {
                 nonogramHintRows[i] = new NonogramHints();
 
@@ -68,9 +68,9 @@ namespace IxdaRel
                 }
             }
 
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < TileMap.ColumnCount; i++)
             {
-                for (int j = 0; j < 10; j++)
+                for (int j = 0; j < TileMap.RowCount; j++)
                 {
                     var gameObject = new GameObject("Tile Sprite " + i + " " + j);
                     gameObject.transform.position = new Vector3(i, j, 0F);
@@ -85,9 +85,9 @@ namespace IxdaRel
 
         public void Generate(Vector2Int StartingPoint)
         {
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < TileMap.ColumnCount; i++)
             {
-                for (int j = 0; j < 10; j++)
+                for (int j = 0; j < TileMap.RowCount; j++)
                 {
                     tileMap.tiles[i, j].colorIndex = (byte)Random.Range(0, 2);
                     tileMap.tiles[i, j].isRevealed = false;
@@ -97,7 +97,7 @@ namespace IxdaRel
                     spriteRenderers[i, j].color = tileSprites.colors[(int)graphicsSettings.colorMode].colors[tileMap.tiles[i, j].colorIndex];
                     if (Random.Range(0F, 1F) < 0.60F)
                     {
-                        tileMap.tiles[i, j].index = 2;
+                        tileMap.tiles[i, j].index = TileIndex.Trap;
                     }
                     else
                     {
@@ -109,11 +109,11 @@ namespace IxdaRel
             var position = StartingPoint;
             for (int i = -1; i <= 1; i++)
             {
-                if (position.x + i >= 0 && position.x + i < 12)
+                if (position.x + i >= 0 && position.x + i < TileMap.ColumnCount)
                 {
                     for (int j = -1; j <= 1; j++)
                     {
-                        if (position.y + j >= 0 && position.y + j < 10)
+                        if (position.y + j >= 0 && position.y + j < TileMap.RowCount)
                         {
                             tileMap.tiles[position.x + i, position.y + j].index = (byte)Random.Range(0, 2);
                         }
@@ -156,10 +156,10 @@ namespace IxdaRel
 
             tileMap.tiles[position.x, position.y].isExit = true;
 
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < TileMap.ColumnCount; i++)
             {
                 var trapCount = (byte)0;
-                for (int j = 0; j < 10; j++)
+                for (int j = 0; j < TileMap.RowCount; j++)
                 {
                     if (tileSprites.tileDefinitions[tileMap.tiles[i, j].index].type != TileType.Trap || trapCount == 9)
                     {
@@ -173,10 +173,10 @@ namespace IxdaRel
                 }
             }
 
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < TileMap.RowCount; i++)
             {
                 var trapCount = (byte)0;
-                for (int j = 0; j < 12; j++)
+                for (int j = 0; j < TileMap.ColumnCount; j++)
                 {
                     if (tileSprites.tileDefinitions[tileMap.tiles[j, i].index].type != TileType.Trap || trapCount == 9)
                     {
@@ -190,9 +190,9 @@ namespace IxdaRel
                 }
             }
 
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < TileMap.ColumnCount; i++)
             {
-                for (int j = 0; j < 10; j++)
+                for (int j = 0; j < TileMap.RowCount; j++)
                 {
                     tileMap.tiles[i, j].numberOfTraps = 0;
                     if (tileSprites.tileDefinitions[tileMap.tiles[i, j].index].type != TileType.Trap)
@@ -266,11 +266,11 @@ namespace IxdaRel
 
             byte trapCountInRow;
             SwappableTileSprites swappableTileSprites = tileSprites.swappableTileSprites[graphicsSettings.colorMode];
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < TileMap.ColumnCount; i++)
             {
                 nonogramHintColumns[i].count = 0;
                 trapCountInRow = 0;
-                for (int j = 0; j < 10; j++)
+                for (int j = 0; j < TileMap.RowCount; j++)
                 {
                     if (tileSprites.tileDefinitions[tileMap.tiles[i, j].index].type == TileType.Trap)
                     {
@@ -313,11 +313,11 @@ namespace IxdaRel
                 }
             }
 
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < TileMap.RowCount; i++)
             {
                 nonogramHintRows[i].count = 0;
                 trapCountInRow = 0;
-                for (int j = 0; j < 12; j++)
+                for (int j = 0; j < TileMap.ColumnCount; j++)
                 {
                     if (tileSprites.tileDefinitions[tileMap.tiles[j, i].index].type == TileType.Trap)
                     {
@@ -361,9 +361,9 @@ namespace IxdaRel
                 }
             }
 
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < TileMap.ColumnCount; i++)
             {
-                for (int j = 0; j < 10; j++)
+                for (int j = 0; j < TileMap.RowCount; j++)
                 {
                     if (tileMap.tiles[i, j].isRevealed)
                     {
@@ -411,9 +411,9 @@ namespace IxdaRel
 
             if (graphicsSettings.colorMode != previousColorMode)
             {
-                var backgroundColor = tileSprites.colors[graphicsSettings.colorMode].colors[0];
+                var backgroundColor = tileSprites.colors[graphicsSettings.colorMode].colors[(int)TileColorIndex.Darkest];
 
-                for (int i = 0; i < 12; i++)
+                for (int i = 0; i < TileMap.ColumnCount; i++)
                 {
                     nonogramHintColumns[i].backgroundSpriteRenderer.color = backgroundColor;
                     for (int j = 0; j < nonogramHintColumns[i].count; j++)
@@ -422,7 +422,7 @@ namespace IxdaRel
                     }
                 }
 
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < TileMap.RowCount; i++)
                 {
                     nonogramHintRows[i].backgroundSpriteRenderer.color = backgroundColor;
                     for (int j = 0; j < nonogramHintRows[i].count; j++)
@@ -432,9 +432,9 @@ namespace IxdaRel
                 }
             }
 
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < TileMap.ColumnCount; i++)
             {
-                for (int j = 0; j < 10; j++)
+                for (int j = 0; j < TileMap.RowCount; j++)
                 {
                     if (tileMap.tiles[i, j].isRevealed)
                     {
