@@ -56,7 +56,7 @@ namespace IxdaRel {
                 spriteRenderers[digits - 1].sprite = swappableTileSprites.numbers[points % 10];
                 for (int i = digits - 2; i >= 0; i--) {
                     int j = digits - 1 - i;
-                    spriteRenderers[i].sprite = swappableTileSprites.numbers[Mathf.FloorToInt(points / powersOfTen[j] % 10)];
+                    spriteRenderers[i].sprite = swappableTileSprites.numbers[points / powersOfTen[j] % 10];
                 }
             }
         }

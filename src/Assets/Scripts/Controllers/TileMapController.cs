@@ -23,14 +23,14 @@ namespace IxdaRel
 
         private void Awake()
         {
-            var backgroundColor = tileSprites.colors[(int)graphicsSettings.colorMode].colors[(int)TileColorIndex.Darkest];
+            var backgroundColor = tileSprites.colors[graphicsSettings.colorMode].colors[(int)TileColorIndex.Darkest];
 
             for (int i = 0; i < TileMap.ColumnCount; i++)
             {
                 nonogramHintColumns[i] = new NonogramHints();
 
                 var gameObject = new GameObject("Hint Column Background " + i);
-                gameObject.transform.position = new Vector3((float)i - 0.25f, 10.25f, 0F);
+                gameObject.transform.position = new Vector3(i - 0.25f, 10.25f, 0F);
                 nonogramHintColumns[i].backgroundSpriteRenderer = gameObject.AddComponent<SpriteRenderer>();
                 nonogramHintColumns[i].backgroundSpriteRenderer.sprite = null;
                 nonogramHintColumns[i].backgroundSpriteRenderer.color = backgroundColor;
@@ -52,7 +52,7 @@ namespace IxdaRel
                 nonogramHintRows[i] = new NonogramHints();
 
                 var gameObject = new GameObject("Hint Row Background " + i);
-                gameObject.transform.position = new Vector3(-12.75f, (float)i - 0.25f, 0F);
+                gameObject.transform.position = new Vector3(-12.75f, i - 0.25f, 0F);
                 nonogramHintRows[i].backgroundSpriteRenderer = gameObject.AddComponent<SpriteRenderer>();
                 nonogramHintRows[i].backgroundSpriteRenderer.sprite = null;
                 nonogramHintRows[i].backgroundSpriteRenderer.color = backgroundColor;
@@ -61,7 +61,7 @@ namespace IxdaRel
                 for (int j = 0; j < 12; j++)
                 {
                     var hintGameObject = new GameObject("Hint Row " + i + " " + j);
-                    hintGameObject.transform.position = new Vector3(-12.5f + j, (float)i, 0F);
+                    hintGameObject.transform.position = new Vector3(-12.5f + j, i, 0F);
                     nonogramHintRows[i].spriteRenderers[j] = hintGameObject.AddComponent<SpriteRenderer>();
                     nonogramHintRows[i].spriteRenderers[j].sprite = null;
                     nonogramHintRows[i].spriteRenderers[j].sortingOrder = 1;
@@ -94,7 +94,7 @@ namespace IxdaRel
                     tileMap.tiles[i, j].isMarked = false;
                     tileMap.tiles[i, j].isExit = false;
                     tileMap.tiles[i, j].wasLeft = false;
-                    spriteRenderers[i, j].color = tileSprites.colors[(int)graphicsSettings.colorMode].colors[tileMap.tiles[i, j].colorIndex];
+                    spriteRenderers[i, j].color = tileSprites.colors[graphicsSettings.colorMode].colors[tileMap.tiles[i, j].colorIndex];
                     if (Random.Range(0F, 1F) < 0.60F)
                     {
                         tileMap.tiles[i, j].index = TileIndex.Trap;
@@ -158,7 +158,7 @@ namespace IxdaRel
 
             for (int i = 0; i < TileMap.ColumnCount; i++)
             {
-                var trapCount = (byte)0;
+                byte trapCount = 0;
                 for (int j = 0; j < TileMap.RowCount; j++)
                 {
                     if (tileSprites.tileDefinitions[tileMap.tiles[i, j].index].type != TileType.Trap || trapCount == 9)
@@ -175,7 +175,7 @@ namespace IxdaRel
 
             for (int i = 0; i < TileMap.RowCount; i++)
             {
-                var trapCount = (byte)0;
+                byte trapCount = 0;
                 for (int j = 0; j < TileMap.ColumnCount; j++)
                 {
                     if (tileSprites.tileDefinitions[tileMap.tiles[j, i].index].type != TileType.Trap || trapCount == 9)
@@ -343,7 +343,7 @@ namespace IxdaRel
                 if (nonogramHintRows[i].count > 0)
                     {
                         nonogramHintRows[i].backgroundSpriteRenderer.sprite = tileSprites.nonogramHintsBackground;
-                        nonogramHintRows[i].backgroundSpriteRenderer.transform.position = new Vector3(-nonogramHintRows[i].count - 0.75F, (float)i - 0.25F, 0F);
+                        nonogramHintRows[i].backgroundSpriteRenderer.transform.position = new Vector3(-nonogramHintRows[i].count - 0.75F, i - 0.25F, 0F);
                         nonogramHintRows[i].backgroundSpriteRenderer.transform.localScale = new Vector3(nonogramHintRows[i].count * 2 - 1, 1F, 1F);
                     }
                     else
